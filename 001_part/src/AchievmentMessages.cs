@@ -34,9 +34,8 @@ public class AchievmentMessages : MonoBehaviour {
 		// 2.
 		width /= 768f;
 		height /= 576f;
-		// Integer division: on screens under 480 wide the factor is 0, which makes the font size
-		// 0.
-		style.fontSize = style.fontSize * (Screen.width / 480);
+		// Font size scales with the width on a 480 base; e.g. 720 wide turns 20 into 30.
+		style.fontSize = style.fontSize * Screen.width / 480;
 	}
 	
 	void OnGUI()

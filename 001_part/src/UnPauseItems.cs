@@ -345,10 +345,9 @@ public class UnPauseItems : MonoBehaviour {
 						parentItem._arrGUIChildItems[i].rect.width = parentItem._arrGUIChildItems[i].rect.height;
 			}
 			
-			// Matches the x offset from GetRelativeRect, but the y offset only matches when
-			// destRect.y is zero or positive.
+			// Matches the x and y offsets from GetRelativeRect.
 			if(parentItem._arrGUIChildItems[i].rect.x == parentItem.rect.x + parentItem._arrGUIChildItems[i].destRect.x
-				&& parentItem._arrGUIChildItems[i].rect.y == parentItem.rect.y + parentItem._arrGUIChildItems[i].destRect.y)
+				&& parentItem._arrGUIChildItems[i].rect.y == parentItem.rect.y - Mathf.Abs(parentItem._arrGUIChildItems[i].destRect.y))
 			{
 				parentItem._arrGUIChildItems[i].isMoving = false;
 			}

@@ -894,7 +894,7 @@ public class UserControl2 : MonoBehaviour
 	    Gizmos.DrawRay(startPosition,linedirection);
 	}
 	
-	private void DestroyTut(string objectName)
+	public void DestroyTut(string objectName)
 	{
 		GameObject destroyObject = GameObject.Find(objectName);
 		if(destroyObject != null)
