@@ -432,7 +432,7 @@ namespace UnityEngine
 					copy.SetValue(Copy(array.GetValue(i), map), i);
 				return copy;
 			}
-			if(value != null && !(value is Object) && !value.GetType().IsValueType && value.GetType().IsSerializable && !(value is string))
+			if(value != null && !(value is Object) && !value.GetType().IsValueType && Attribute.IsDefined(value.GetType(), typeof(SerializableAttribute)) && !(value is string))
 			{
 				object copy = Activator.CreateInstance(value.GetType(), true);
 				CopyFields(value, copy, map);
