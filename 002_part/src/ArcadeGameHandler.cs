@@ -17,7 +17,6 @@ public class ArcadeGameHandler : MonoBehaviour {
 	private bool m_isShotOn;
 	private bool m_userControlOn;
 	private bool m_gamePlayOn;
-	private bool m_isTopCamera;
 	
 	void Awake () 
 	{
@@ -128,13 +127,12 @@ public class ArcadeGameHandler : MonoBehaviour {
 		enabled = true;
 	}
 	
+	// UserControl2 switches the cameras itself; nothing else here follows the view.
 	public void SetTopCamera () 
 	{
-		m_isTopCamera = true;
 	}
 	
 	public void SetUserCamera () 
 	{
-		m_isTopCamera = false;
 	}
 }
