@@ -178,7 +178,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { Escape }
 
 	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
@@ -240,16 +240,12 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, object> s_prefs = new Dictionary<string, object>();
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return s_prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { return s_prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return s_prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+		public static int GetInt(string key) { return s_prefs.TryGetValue(key, out object v) && v is int i ? i : 0; }
+		public static float GetFloat(string key) { return s_prefs.TryGetValue(key, out object v) && v is float f ? f : 0; }
+		public static string GetString(string key) { return s_prefs.TryGetValue(key, out object v) && v is string s ? s : ""; }
 		public static void SetInt(string key, int value) { s_prefs[key] = value; }
 		public static void SetFloat(string key, float value) { s_prefs[key] = value; }
 		public static void SetString(string key, string value) { s_prefs[key] = value; }
-		public static bool HasKey(string key) { return s_prefs.ContainsKey(key); }
 		public static void DeleteAll() { s_prefs.Clear(); }
 	}
 

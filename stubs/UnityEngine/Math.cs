@@ -11,19 +11,14 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 right => new Vector2(1f, 0f);
-		public static Vector2 zero => new Vector2(0f, 0f);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public Vector2 normalized
-		{
-			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
-		}
 
 		public static float Angle(Vector2 a, Vector2 b)
 		{
 			double d = Math.Sqrt((double)a.sqrMagnitude * b.sqrMagnitude);
-			if (d < 1E-15) return 0f;
+			if(d < 1E-15) return 0f;
 			double c = Math.Clamp((a.x * (double)b.x + a.y * (double)b.y) / d, -1.0, 1.0);
 			return (float)(Math.Acos(c) * (180.0 / Math.PI));
 		}
@@ -31,10 +26,6 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
@@ -42,7 +33,6 @@ namespace UnityEngine
 
 		public override bool Equals(object other) => other is Vector2 v && x.Equals(v.x) && y.Equals(v.y);
 		public override int GetHashCode() => HashCode.Combine(x, y);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
 	// 3D vector (Unity's left-handed space).
@@ -56,9 +46,7 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
 		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
@@ -68,12 +56,11 @@ namespace UnityEngine
 		{
 			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
 		}
-		public void Normalize() { this = normalized; }
 
 		public static float Angle(Vector3 from, Vector3 to)
 		{
 			double d = Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-			if (d < 1E-15) return 0f;
+			if(d < 1E-15) return 0f;
 			double dot = from.x * (double)to.x + from.y * (double)to.y + from.z * (double)to.z;
 			return (float)(Math.Acos(Math.Clamp(dot / d, -1.0, 1.0)) * (180.0 / Math.PI));
 		}
@@ -87,13 +74,8 @@ namespace UnityEngine
 		{
 			Vector3 d = target - current;
 			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) return target;
+			if(m <= maxDistanceDelta || m == 0f) return target;
 			return current + d / m * maxDistanceDelta;
-		}
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
@@ -139,14 +121,14 @@ namespace UnityEngine
 			get
 			{
 				double n = Math.Sqrt((double)x * x + (double)y * y + (double)z * z + (double)w * w);
-				if (n < 1E-20) return Vector3.zero;
+				if(n < 1E-20) return Vector3.zero;
 				double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
 				double m00 = 1 - 2 * (qy * qy + qz * qz), m02 = 2 * (qx * qz + qw * qy);
 				double m10 = 2 * (qx * qy + qw * qz), m11 = 1 - 2 * (qx * qx + qz * qz), m12 = 2 * (qy * qz - qw * qx);
 				double m20 = 2 * (qx * qz - qw * qy), m22 = 1 - 2 * (qx * qx + qy * qy);
 				double sp = Math.Clamp(-m12, -1.0, 1.0);
 				double pitch = Math.Asin(sp), yaw, roll;
-				if (Math.Abs(sp) < 0.999999) { yaw = Math.Atan2(m02, m22); roll = Math.Atan2(m10, m11); }
+				if(Math.Abs(sp) < 0.999999) { yaw = Math.Atan2(m02, m22); roll = Math.Atan2(m10, m11); }
 				else { yaw = Math.Atan2(-m20, m00); roll = 0.0; }
 				return new Vector3(Wrap360(pitch), Wrap360(yaw), Wrap360(roll));
 			}
@@ -155,7 +137,7 @@ namespace UnityEngine
 		static float Wrap360(double rad)
 		{
 			double d = rad * (180.0 / Math.PI) % 360.0;
-			if (d < 0) d += 360.0;
+			if(d < 0) d += 360.0;
 			float f = (float)d;
 			return f >= 360f ? 0f : f;
 		}
@@ -163,7 +145,7 @@ namespace UnityEngine
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			double m = Math.Sqrt((double)axis.x * axis.x + (double)axis.y * axis.y + (double)axis.z * axis.z);
-			if (m < 1E-12) return identity;
+			if(m < 1E-12) return identity;
 			double h = angle * (Math.PI / 360.0), s = Math.Sin(h) / m;
 			return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(h));
 		}
@@ -172,28 +154,28 @@ namespace UnityEngine
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			Vector3 f = forward.normalized;
-			if (f.sqrMagnitude == 0f) return identity;
+			if(f.sqrMagnitude == 0f) return identity;
 			Vector3 r = Vector3.Cross(upwards, f);
-			if (r.sqrMagnitude < 1E-12f)
+			if(r.sqrMagnitude < 1E-12f)
 			{
-				if (f.z < -0.999999f) return new Quaternion(0f, 1f, 0f, 0f);
+				if(f.z < -0.999999f) return new Quaternion(0f, 1f, 0f, 0f);
 				return Normalized(new Quaternion(-f.y, f.x, 0f, 1f + f.z));
 			}
 			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			double m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
 			double tr = m00 + m11 + m22, s;
-			if (tr > 0)
+			if(tr > 0)
 			{
 				s = Math.Sqrt(tr + 1.0) * 2;
 				return Normalized(new Quaternion((float)((m21 - m12) / s), (float)((m02 - m20) / s), (float)((m10 - m01) / s), (float)(0.25 * s)));
 			}
-			if (m00 > m11 && m00 > m22)
+			if(m00 > m11 && m00 > m22)
 			{
 				s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2;
 				return Normalized(new Quaternion((float)(0.25 * s), (float)((m01 + m10) / s), (float)((m02 + m20) / s), (float)((m21 - m12) / s)));
 			}
-			if (m11 > m22)
+			if(m11 > m22)
 			{
 				s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2;
 				return Normalized(new Quaternion((float)((m01 + m10) / s), (float)(0.25 * s), (float)((m12 + m21) / s), (float)((m02 - m20) / s)));
@@ -213,11 +195,6 @@ namespace UnityEngine
 			return n < 1E-20f ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			double d = Math.Min(Math.Abs((double)Dot(a, b)), 1.0);
-			return d > 0.999999 ? 0f : (float)(Math.Acos(d) * 2.0 * (180.0 / Math.PI));
-		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -232,11 +209,6 @@ namespace UnityEngine
 				v.y + q.w * ty + (q.z * tx - q.x * tz),
 				v.z + q.w * tz + (q.x * ty - q.y * tx));
 		}
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-		public override bool Equals(object other) => other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 	}
 
 	// 4x4 matrix, field mRC = row R, column C; points are column vectors.
@@ -250,7 +222,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				switch (r * 4 + c)
+				switch(r * 4 + c)
 				{
 					case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
 					case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
@@ -260,7 +232,7 @@ namespace UnityEngine
 			}
 			set
 			{
-				switch (r * 4 + c)
+				switch(r * 4 + c)
 				{
 					case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
 					case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
@@ -273,15 +245,11 @@ namespace UnityEngine
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
 		{
 			Matrix4x4 m = new Matrix4x4();
-			for (int r = 0; r < 4; r++)
-				for (int c = 0; c < 4; c++)
+			for(int r = 0; r < 4; r++)
+				for(int c = 0; c < 4; c++)
 					m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
 			return m;
 		}
-		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
-			m00 * p.x + m01 * p.y + m02 * p.z + m03,
-			m10 * p.x + m11 * p.y + m12 * p.z + m13,
-			m20 * p.x + m21 * p.y + m22 * p.z + m23);
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			float xx = q.x * q.x, yy = q.y * q.y, zz = q.z * q.z, xy = q.x * q.y, xz = q.x * q.z, yz = q.y * q.z;
@@ -293,28 +261,6 @@ namespace UnityEngine
 				m20 = 2f * (xz - wy) * s.x, m21 = 2f * (yz + wx) * s.y, m22 = (1f - 2f * (xx + yy)) * s.z, m23 = pos.z,
 				m33 = 1f
 			};
-		}
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
-		{
-			for (int i = 0; i < 16; i++)
-				if (a[i >> 2, i & 3] != b[i >> 2, i & 3]) return false;
-			return true;
-		}
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !(a == b);
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Matrix4x4 m)) return false;
-			for (int i = 0; i < 16; i++)
-				if (!this[i >> 2, i & 3].Equals(m[i >> 2, i & 3])) return false;
-			return true;
-		}
-		public override int GetHashCode()
-		{
-			HashCode h = new HashCode();
-			for (int i = 0; i < 16; i++) h.Add(this[i >> 2, i & 3]);
-			return h.ToHashCode();
 		}
 	}
 
@@ -349,16 +295,10 @@ namespace UnityEngine
 		public float r, g, b, a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
 
 		public static Color red => new Color(1f, 0f, 0f, 1f);
 		public static Color yellow => new Color(1f, 0.921568632f, 0.0156862754f, 1f);
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-		public override string ToString() =>
-			string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	// Float math helpers; angles in degrees unless noted.
@@ -367,32 +307,19 @@ namespace UnityEngine
 		public const float PI = 3.14159274f;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int v) => Math.Abs(v);
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
 		public static float Atan(float f) => (float)Math.Atan(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Asin(float f) => (float)Math.Asin(f);
-		public static float Acos(float f) => (float)Math.Acos(f);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
-		public static float Round(float f) => (float)Math.Round(f);
 		public static float Floor(float f) => (float)Math.Floor(f);
-		public static bool Approximately(float a, float b)
-		{
-			float d = Math.Abs(a - b);
-			return d < float.Epsilon * 8f || d < 1E-06f * Math.Max(Math.Abs(a), Math.Abs(b));
-		}
 		public static float MoveTowards(float current, float target, float maxDelta) =>
 			Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
@@ -412,8 +339,6 @@ namespace UnityEngine
 		internal static void InitState(int seed) { rng = new System.Random(seed); }
 
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-		public static float Range(float min, float max) =>
-			min + (max - min) * (float)(rng.Next() / (double)(int.MaxValue - 1));
 	}
 
 	// Half-line with normalized direction.
@@ -423,8 +348,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get; set; }
 		public Vector3 direction { get; set; }
-
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
 	// Bit mask of layers.

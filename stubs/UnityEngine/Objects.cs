@@ -9,9 +9,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.All)]
 	public class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public enum Space { World, Self }
 
 	public class Object
@@ -130,8 +127,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			List<T> found = new List<T>();
@@ -154,7 +149,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		// A name, a path "A/B" below any object, or "/A/B" from a root; active objects only.
 		public static GameObject Find(string name)
@@ -207,7 +201,6 @@ namespace UnityEngine
 		public Camera camera { get { return m_gameObject.camera; } }
 		public GUIText guiText { get { return m_gameObject.guiText; } }
 		public GUITexture guiTexture { get { return m_gameObject.guiTexture; } }
-		public AudioSource audio { get { return m_gameObject.audio; } }
 
 		internal override void DestroyNow()
 		{
@@ -229,13 +222,6 @@ namespace UnityEngine
 			Host.coroutines.Add(co);
 			co.Step();
 			return co;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach(Coroutine co in Host.coroutines)
-				if(co.owner == this)
-					co.done = true;
 		}
 
 		public static void print(object message) { Debug.Log(message); }
@@ -282,7 +268,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -309,9 +295,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
 		{
@@ -330,7 +313,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
@@ -377,11 +359,9 @@ namespace UnityEngine
 			}
 			return found;
 		}
-
-		public Transform Find(string name) { return FindChild(name); }
 	}
 
-	// Instantiate's copy: public and [SerializeField] fields of scripts, the state of the engine's own components;
+	// Instantiate's copy: public fields of scripts, the state of the engine's own components;
 	// arrays and [Serializable] class instances deeply, references into the copied hierarchy pointing to the copy.
 	static class Cloner
 	{
@@ -412,7 +392,7 @@ namespace UnityEngine
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engine = t.Assembly == typeof(Object).Assembly;
-					if(f.IsInitOnly || (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))
+					if(f.IsInitOnly || (!engine && !f.IsPublic))
 						continue;
 					f.SetValue(to, engine ? Remap(f.GetValue(from), map) : Copy(f.GetValue(from), map));
 				}

@@ -52,7 +52,7 @@ public class MenuTests : PlayTest
 
 	static string Text(string name) => GameObject.Find(name).guiText.text;
 
-	static float Volume => GameObject.Find("userCamera").audio.volume;
+	static float Volume => GameObject.Find("userCamera").GetComponent<AudioSource>().volume;
 
 	[Fact]
 	public void StickUIManagerOpensMainScreenAtSceneStart()
