@@ -1,12 +1,17 @@
 // The menu on the engine stand-in. Each line of standard input names a button of the current screen to click,
-// or is "escape"; after each line: the current screen, the new log lines and requests, and a level loaded.
+// or is "escape"; after each line: the current screen, the new log lines and requests, the menu prefs that
+// changed, and a level loaded.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 
 Host.Reset();
 int level = -1, logSeen = 0, requestsSeen = 0;
+string[] intPrefs = { "myChar", "aiChar", "Difficult", "LevelToLoad", "GuideLines", "SelectedTable", "Room_Selected", "Network", "RemoveAds" };
+string[] floatPrefs = { "MusicVolume", "gameSound", "StickPower" };
+Dictionary<string, string> prefsSeen = new Dictionary<string, string>();
 Host.LoadLevelHook = loaded => level = loaded;
 ScreenManager screens = MenuScene.Build();
 TextWriter output = Console.Out;
@@ -55,6 +60,13 @@ void Report()
 		output.WriteLine("  log: " + entry);
 	foreach(ExternalInterfaceHandler.Request request in ExternalInterfaceHandler.Instance.Requests.Skip(requestsSeen))
 		output.WriteLine("  request: " + request.type + " " + request.data);
+	foreach(string key in intPrefs.Concat(floatPrefs))
+	{
+		string value = intPrefs.Contains(key) ? PlayerPrefs.GetInt(key).ToString() : PlayerPrefs.GetFloat(key).ToString();
+		if(prefsSeen.TryGetValue(key, out string seen) ? seen != value : value != "0")
+			output.WriteLine("  pref: " + key + " = " + value);
+		prefsSeen[key] = value;
+	}
 	if(level >= 0)
 		output.WriteLine("  level loaded: " + level);
 	logSeen = Host.Log.Count;
