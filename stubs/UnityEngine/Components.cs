@@ -1,3 +1,4 @@
+// Part of the stand-in for the Unity engine (see Engine.cs): GUI, textures, cameras, audio, rigidbodies, colliders, casts.
 using System;
 using System.Linq;
 

@@ -1,3 +1,4 @@
+// Part of the stand-in for the Unity engine (see Engine.cs): vectors, quaternions, matrices, rects, colours, Mathf.
 using System;
 using System.Globalization;
 

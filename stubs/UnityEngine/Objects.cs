@@ -1,3 +1,4 @@
+// Part of the stand-in for the Unity engine (see Engine.cs): objects, components, transforms, coroutines, Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
