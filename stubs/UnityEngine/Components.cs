@@ -50,11 +50,6 @@ namespace UnityEngine
 		public Texture texture;
 		public string text;
 		public Matrix4x4 matrix;
-
-		public override string ToString()
-		{
-			return what + " " + rect + " " + (texture != null ? texture.name : text);
-		}
 	}
 
 	public static class GUI

@@ -286,8 +286,6 @@ namespace UnityEngine
 		public override bool Equals(object other) =>
 			other is Rect r && x.Equals(r.x) && y.Equals(r.y) && width.Equals(r.width) && height.Equals(r.height);
 		public override int GetHashCode() => HashCode.Combine(x, y, width, height);
-		public override string ToString() =>
-			string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 	}
 
 	// RGBA color, components 0..1.
