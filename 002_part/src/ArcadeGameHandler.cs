@@ -17,6 +17,7 @@ public class ArcadeGameHandler : MonoBehaviour {
 	private bool m_isShotOn;
 	private bool m_userControlOn;
 	private bool m_gamePlayOn;
+	private Vector3[] m_ballVelocities;
 	
 	void Awake () 
 	{
@@ -109,8 +110,9 @@ public class ArcadeGameHandler : MonoBehaviour {
 		EndLevel("FoulScreen");
 	}
 	
-	// No aim or shot while paused. Time.timeScale is left alone so the pause screens still animate;
-	// this handler's own Update stops too, and the components get back the state they had.
+	// No aim or shot while paused, and the balls stand still. Time.timeScale is left alone so the pause
+	// screens still animate; this handler's own Update stops too, and the components and balls get back
+	// the state and velocity they had.
 	public void OnGamePause () 
 	{
 		m_userControlOn = m_userControl.enabled;
@@ -118,6 +120,12 @@ public class ArcadeGameHandler : MonoBehaviour {
 		m_userControl.enabled = false;
 		m_gamePlay.enabled = false;
 		enabled = false;
+		m_ballVelocities = new Vector3[m_gamePlay.allballs.Length];
+		for(int i = 0 ; i < m_gamePlay.allballs.Length ; i++)
+		{
+			m_ballVelocities[i] = m_gamePlay.allballs[i].rigidbody.velocity;
+			m_gamePlay.allballs[i].rigidbody.velocity = Vector3.zero;
+		}
 	}
 	
 	public void OnGameResume () 
@@ -125,6 +133,10 @@ public class ArcadeGameHandler : MonoBehaviour {
 		m_userControl.enabled = m_userControlOn;
 		m_gamePlay.enabled = m_gamePlayOn;
 		enabled = true;
+		for(int i = 0 ; i < m_gamePlay.allballs.Length ; i++)
+		{
+			m_gamePlay.allballs[i].rigidbody.velocity = m_ballVelocities[i];
+		}
 	}
 	
 	// UserControl2 switches the cameras itself; nothing else here follows the view.

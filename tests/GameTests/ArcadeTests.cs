@@ -313,6 +313,25 @@ public class ArcadeTests : PlayTest
 		Assert.True(uc.enabled && gp.enabled);
 		Drag(512, 700, 225, 0);
 		Assert.Equal(90, cam.transform.eulerAngles.y, 3);
+		// Paused mid-roll, the balls stand still; resumed, the shot goes on from there and meets the target at the
+		// aimed contact, which gives it 0.8 of the speed that the cue ball brings.
+		Drag(512, 700, -225, 0);
+		Shoot(60);
+		Host.Frames(3);
+		ClickItem("PauseButton");
+		Vector3 paused = white.transform.position;
+		Host.Seconds(2);
+		Assert.Equal(paused, white.transform.position);
+		Settle("PauseScreen");
+		ClickItem("Resume");
+		Vector3 rolling = Vector3.zero;
+		for(int i = 0; i < 300 && uc._cueBallManager.m_collsionCount == 0; i++)
+		{
+			rolling = white.rigidbody.velocity;
+			Host.Frame();
+		}
+		Assert.True(Vector3.Distance(new Vector3(0, 0, -0.8f), white.transform.position) < 0.3f);
+		Assert.Equal(0.8f * rolling.magnitude * (1 - 3 * Time.deltaTime), target.rigidbody.velocity.magnitude, 3);
 		foreach(string button in new[] { "Restart", "Menu" })
 		{
 			Settle("Pause");
