@@ -1,6 +1,7 @@
-// The menu on the engine stand-in. Each line of standard input names a button of the current screen to click,
-// or is "escape"; after each line: the current screen, the new log lines and requests, the menu prefs that
-// changed, and a level loaded.
+// The menu on the engine stand-in. The one optional argument names the screen that the scene opens (MainScreen
+// when none is given). Each line of standard input names a button of the current screen to click, or is "escape",
+// or "wait" (one second of game time); after each line: the current screen and its texts, the new log lines and
+// requests, the menu prefs that changed, and a level loaded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,6 +15,8 @@ string[] floatPrefs = { "MusicVolume", "gameSound", "StickPower" };
 Dictionary<string, string> prefsSeen = new Dictionary<string, string>();
 Host.LoadLevelHook = loaded => level = loaded;
 ScreenManager screens = MenuScene.Build();
+if(args.Length > 0)
+	GameObject.Find("StickUIManager").GetComponent<StickUIManager>()._screenToLoad = args[0];
 TextWriter output = Console.Out;
 Console.SetOut(TextWriter.Null); // the log is printed with each line's report
 Host.Frame();
@@ -22,6 +25,12 @@ Report();
 for(string line; (line = Console.ReadLine()) != null; )
 {
 	output.WriteLine("> " + line);
+	if(line == "wait")
+	{
+		Host.Seconds(1);
+		Report();
+		continue;
+	}
 	GameObject button = Current() == null ? null : GameObject.Find(Current().name + "/" + line);
 	if(line == "escape")
 		Host.KeysPressed.Add(KeyCode.Escape);
@@ -56,6 +65,9 @@ void Settle()
 void Report()
 {
 	output.WriteLine("screen: " + (Current() == null ? "none" : Current().name));
+	foreach(GUIText text in Current() == null ? new GUIText[0] : Current().GetComponentsInChildren<GUIText>(false))
+		if(text.text != "")
+			output.WriteLine("  text: " + text.name + " = " + text.text);
 	foreach(string entry in Host.Log.Skip(logSeen))
 		output.WriteLine("  log: " + entry);
 	foreach(ExternalInterfaceHandler.Request request in ExternalInterfaceHandler.Instance.Requests.Skip(requestsSeen))

@@ -136,7 +136,8 @@ namespace UnityEngine
 					co.Step();
 		}
 
-		// Finds the message on the runtime type first, then on its bases, private or public, as Unity does.
+		// Finds the message on the runtime type first, then on its bases, private or public, as Unity does. A script's
+		// exception is logged and the frame goes on, as in Unity.
 		internal static object Send(Component target, string message)
 		{
 			Type type = target.GetType();
@@ -152,8 +153,8 @@ namespace UnityEngine
 			}
 			catch(TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + type.Name + "." + message);
+				return null;
 			}
 		}
 	}
