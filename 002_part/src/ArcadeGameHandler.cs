@@ -18,6 +18,7 @@ public class ArcadeGameHandler : MonoBehaviour {
 	private bool m_userControlOn;
 	private bool m_gamePlayOn;
 	private Vector3[] m_ballVelocities;
+	private Vector3[] m_ballSpins;
 	
 	void Awake () 
 	{
@@ -110,9 +111,9 @@ public class ArcadeGameHandler : MonoBehaviour {
 		EndLevel("FoulScreen");
 	}
 	
-	// No aim or shot while paused, and the balls stand still. Time.timeScale is left alone so the pause
-	// screens still animate; this handler's own Update stops too, and the components and balls get back
-	// the state and velocity they had.
+	// No aim or shot while paused, and the balls stand still: a ball left spinning would roll on. Time.timeScale
+	// is left alone so the pause screens still animate; this handler's own Update stops too, and the components
+	// and balls get back the state, velocity and spin they had.
 	public void OnGamePause () 
 	{
 		m_userControlOn = m_userControl.enabled;
@@ -121,10 +122,13 @@ public class ArcadeGameHandler : MonoBehaviour {
 		m_gamePlay.enabled = false;
 		enabled = false;
 		m_ballVelocities = new Vector3[m_gamePlay.allballs.Length];
+		m_ballSpins = new Vector3[m_gamePlay.allballs.Length];
 		for(int i = 0 ; i < m_gamePlay.allballs.Length ; i++)
 		{
 			m_ballVelocities[i] = m_gamePlay.allballs[i].rigidbody.velocity;
+			m_ballSpins[i] = m_gamePlay.allballs[i].rigidbody.angularVelocity;
 			m_gamePlay.allballs[i].rigidbody.velocity = Vector3.zero;
+			m_gamePlay.allballs[i].rigidbody.angularVelocity = Vector3.zero;
 		}
 	}
 	
@@ -136,6 +140,7 @@ public class ArcadeGameHandler : MonoBehaviour {
 		for(int i = 0 ; i < m_gamePlay.allballs.Length ; i++)
 		{
 			m_gamePlay.allballs[i].rigidbody.velocity = m_ballVelocities[i];
+			m_gamePlay.allballs[i].rigidbody.angularVelocity = m_ballSpins[i];
 		}
 	}
 	

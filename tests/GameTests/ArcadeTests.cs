@@ -313,17 +313,20 @@ public class ArcadeTests : PlayTest
 		Assert.True(uc.enabled && gp.enabled);
 		Drag(512, 700, 225, 0);
 		Assert.Equal(90, cam.transform.eulerAngles.y, 3);
-		// Paused mid-roll, the balls stand still; resumed, the shot goes on from there and meets the target at the
-		// aimed contact, which gives it 0.8 of the speed that the cue ball brings.
+		// Paused mid-roll, the balls stand still and stop spinning; resumed, the shot goes on from there with its
+		// spin and meets the target at the aimed contact, which gives it 0.8 of the speed that the cue ball brings.
 		Drag(512, 700, -225, 0);
 		Shoot(60);
 		Host.Frames(3);
+		Vector3 spin = white.rigidbody.angularVelocity;
 		ClickItem("PauseButton");
 		Vector3 paused = white.transform.position;
 		Host.Seconds(2);
 		Assert.Equal(paused, white.transform.position);
+		Assert.Equal(Vector3.zero, white.rigidbody.angularVelocity);
 		Settle("PauseScreen");
 		ClickItem("Resume");
+		Assert.InRange(white.rigidbody.angularVelocity.magnitude / spin.magnitude, 0.99f, 1);
 		Vector3 rolling = Vector3.zero;
 		for(int i = 0; i < 300 && uc._cueBallManager.m_collsionCount == 0; i++)
 		{
