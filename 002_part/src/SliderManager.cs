@@ -36,8 +36,7 @@ public class SliderManager : MonoBehaviour {
 			PlayerPrefs.SetInt("Load_xTime", 1 );
 		}
 		
-		PlayerPrefs.SetFloat(_key, 0.78f); 
-		SetWidth(PlayerPrefs.GetFloat(_key));
+		SetWidth(this._tabMinimumPosition + PlayerPrefs.GetFloat(_key) * (this._tabMaximumPosition - this._tabMinimumPosition));
 	}
 	
 	// Update is called once per frame
@@ -65,7 +64,7 @@ public class SliderManager : MonoBehaviour {
 		}
 		else
 		{
-			this._sliderTab.transform.position = new Vector3(PlayerPrefs.GetFloat(_key), this._sliderTab.transform.position.y, this._sliderTab.transform.position.z);
+			this._sliderTab.transform.position = new Vector3(this._tabMinimumPosition + PlayerPrefs.GetFloat(_key) * (this._tabMaximumPosition - this._tabMinimumPosition), this._sliderTab.transform.position.y, this._sliderTab.transform.position.z);
 		}
 	}
 	

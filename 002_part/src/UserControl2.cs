@@ -403,6 +403,7 @@ public class UserControl2 : MonoBehaviour
 									stickShiftdistance -= 0.05f*Input.GetAxis("Mouse Y");
 									stickShiftdistance = Mathf.Clamp(stickShiftdistance,0,0.15f);
 									stick.transform.localPosition = new Vector3(stick.transform.localPosition.x,stick.transform.localPosition.y,-stickShiftdistance);
+									hitPower=stickShiftdistance;
 								}
 								else if(v == 0)
 								{

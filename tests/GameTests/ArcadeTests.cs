@@ -283,6 +283,24 @@ public class ArcadeTests : PlayTest
 		Assert.Null(Find("TopToDown(Clone)"));
 	}
 
+	// A full pull pushed back near the start strikes with the pull that is left (0.02), not the full pull's power.
+	[Fact]
+	public void J12_PullPushedBackStrikesWithThePullLeft()
+	{
+		Play();
+		Host.MousePosition = new Vector3(512, 300, 0);
+		Host.MouseButton = true;
+		Host.Frame();
+		Host.MousePosition = new Vector3(512, 0, 0);
+		Host.Frame();
+		Host.MousePosition = new Vector3(512, 26, 0);
+		Host.Frame();
+		Assert.Equal(-0.02f, uc.transform.localPosition.z, 4);
+		Host.MouseButton = false;
+		Host.Frames(2);
+		Assert.Equal(6.3f, white.rigidbody.velocity.magnitude, 3);
+	}
+
 	// Restart reloads the scene with the level kept, Menu loads the menu scene, Next stays in the scene.
 	void Pressed(string button, int menu)
 	{

@@ -48,12 +48,18 @@ public class ScreenScriptsTests : PlayTest
 		slider._tabMinimumPosition = 0.3f;
 		slider._tabMaximumPosition = 0.7f;
 		slider._key = "Senstivity";
+		// A sensitivity saved before (0.25 of the way from the tab's minimum to its maximum) is kept and shown.
+		PlayerPrefs.SetInt("Load_xTime", 1);
+		PlayerPrefs.SetFloat("Senstivity", 0.25f);
 		go.SetActive(true);
 
 		Host.MousePosition = new Vector3(900, 384, 0);
 		Host.MouseButton = true;
 		Host.Frame();
 		Assert.False(slider._enableFilling);
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("Senstivity"));
+		Assert.Equal(0.4f, slider._sliderTab.transform.position.x, 4);
+		Assert.Equal(0.1f * 1024, slider._filledBar.pixelInset.width, 2);
 
 		Host.MouseButton = false;
 		Host.Frame();
@@ -73,6 +79,7 @@ public class ScreenScriptsTests : PlayTest
 		Host.MouseButton = false;
 		Host.Frame();
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Senstivity"));
+		Assert.Equal(0.3f, slider._sliderTab.transform.position.x);
 	}
 
 	[Fact]
