@@ -40,6 +40,11 @@ public class AchievmentMessages : MonoBehaviour {
 	
 	void OnGUI()
 	{
+		// OnGUI runs for several events a frame; the banner moves and is drawn on the repaint
+		// alone, so it slides at the same speed whatever the input.
+		if(Event.current.type != EventType.Repaint)
+			return;
+		
 		rect.x = Mathf.MoveTowards(rect.x, destRect.x, 300 * Time.deltaTime);
 		rect.y = Mathf.MoveTowards(rect.y, destRect.y, 300 * Time.deltaTime);
 		

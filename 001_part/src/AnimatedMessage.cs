@@ -14,6 +14,7 @@ public class AnimatedMessage : MonoBehaviour {
 	float height;
 	
 	public GameObject onRemoveLoad;
+	bool waiting;
 	// Use this for initialization
 	
 	[ExecuteInEditMode]
@@ -26,7 +27,11 @@ public class AnimatedMessage : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		// A new coroutine starts on every OnGUI call, and OnGUI can run several times per frame.
+		// OnGUI runs for several events a frame; the message moves, is drawn and is removed on the
+		// repaint alone, so it moves and loads onRemoveLoad once a frame.
+		if(Event.current.type != EventType.Repaint)
+			return;
+		
 		StartCoroutine(MoveMaessage());
 		
 		Rect rect = GetRect();
@@ -55,10 +60,11 @@ public class AnimatedMessage : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 		}
 		
-		else if(rect == destRect)
+		else if(rect == destRect && !waiting)
 		{
-			// Each waiting coroutine sets destRect after two seconds, and the later ones repeat
-			// the same assignment.
+			// Only the first call at the destination waits; two seconds later it sends the
+			// message to removeRect.
+			waiting = true;
 			yield return new WaitForSeconds(2);
 			destRect = removeRect;
 		}

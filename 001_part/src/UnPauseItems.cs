@@ -229,7 +229,9 @@ public class UnPauseItems : MonoBehaviour {
 				
 				if(item[i].type == 2)
 				{
-					StartCoroutine(MoveMaessage(item[i]));
+					// One step a frame, on the repaint, however many events OnGUI runs for.
+					if(Event.current.type == EventType.Repaint)
+						StartCoroutine(MoveMaessage(item[i]));
 					// Type-2 items slide out to minus their own width, and the panel is destroyed
 					// when they arrive.
 					if(item[i].rect.x == -item[i].destRect.width)
@@ -356,8 +358,8 @@ public class UnPauseItems : MonoBehaviour {
 			
 			if(parentItem._arrGUIChildItems[i].animationType == 1)
 			{
-				// Child rings use the shared rotationAngle and are not undone here, so later draws
-				// in this pass inherit the rotation.
+				// Child rings use the shared rotationAngle; the rotation is undone after the ring is
+				// drawn.
 				GUIUtility.RotateAroundPivot(parentItem._arrGUIChildItems[i].rotationDirection * rotationAngle,
 					new Vector2(rect.x + rect.width / 2, rect.y + rect.height / 2));
 					
@@ -404,6 +406,7 @@ public class UnPauseItems : MonoBehaviour {
 			}
 			
 			GUI.DrawTexture(rect, parentItem._arrGUIChildItems[i].imageToDraw);
+			GUI.matrix = matrixBackup;
 			
 			if(parentItem._arrGUIChildItems[i]._arrGUIChildItems.Length > 0)
 			HandleChild(parentItem._arrGUIChildItems[i]); // Recursively call the function, if the current child is also parent

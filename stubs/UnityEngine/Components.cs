@@ -86,6 +86,15 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Repaint }
+
+	// The event that OnGUI runs for: the stand-in calls OnGUI once a frame, for the repaint.
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public static class GUIUtility
 	{
 		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)

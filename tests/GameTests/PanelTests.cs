@@ -100,8 +100,8 @@ public class PanelTests : PlayTest
 		Assert.False(Has("UnpausePanel(Clone)"));
 	}
 
-	// A ring's child button with a positive y offset takes a press. Escape on each panel: ignored in its first second,
-	// then sent once (Pause, Resume, Home, Home).
+	// A ring's child button with a positive y offset takes a press; a spinning child ring turns nothing drawn after it.
+	// Escape on each panel: ignored in its first second, then sent once (Pause, Resume, Home, Home).
 	[Fact]
 	public void RingChildTakesPressAndEscapeSendsOnce()
 	{
@@ -110,6 +110,10 @@ public class PanelTests : PlayTest
 		Host.Seconds(0.4f);
 		Click(At(140, 310));
 		Assert.True(h.mainCam.enabled && !h.cam.enabled);
+		SinglePlayerGUIItems ring = It("Ring", 1, 100, 300, It("Spin", 1, 0, 0), It("Knob", 1, 60, 0));
+		ring._arrGUIChildItems[0].animationType = ring._arrGUIChildItems[0].rotationDirection = 1;
+		Show(Panel("Rings", ring, It("Next", 1, 300, 300)));
+		Assert.Equal(1, Host.GUICalls.Count(c => !c.matrix.Equals(Matrix4x4.identity)));
 		foreach(string n in new[] { "UnpausePanel", "PausePanel", "YouWon", "YouLost" })
 		{
 			Load(3);
