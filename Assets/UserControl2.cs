@@ -226,12 +226,12 @@ public class UserControl2 : MonoBehaviour
 						redPoint = new Vector2(Input.mousePosition.x - redTwidth/2,height - Input.mousePosition.y - redTwidth/2);
 						// Offset of 1/15000 per pixel keeps the stick tip within a small fraction
 						// of the ball radius.
-						stick.transform.localPosition = new Vector3(Mathf.Cos(0.017453292f*angle),Mathf.Sin(0.017453292f*angle),0).normalized*(vectorFromCenter.magnitude/15000);
+						stick.transform.localPosition = new Vector3(Mathf.Cos(Mathf.Deg2Rad*angle),Mathf.Sin(Mathf.Deg2Rad*angle),0).normalized*(vectorFromCenter.magnitude/15000);
 					}
 					else if(height - Input.mousePosition.y < centerPoint.y - redTwidth/2)
 					{
 						redPoint = new Vector2(Input.mousePosition.x - redTwidth/2,height - Input.mousePosition.y - redTwidth/2);
-						stick.transform.localPosition = new Vector3(Mathf.Cos(0.017453292f*angle),Mathf.Sin(0.017453292f*angle),0).normalized*(vectorFromCenter.magnitude/15000);
+						stick.transform.localPosition = new Vector3(Mathf.Cos(Mathf.Deg2Rad*angle),Mathf.Sin(Mathf.Deg2Rad*angle),0).normalized*(vectorFromCenter.magnitude/15000);
 					}
 				}
 
@@ -658,7 +658,7 @@ public class UserControl2 : MonoBehaviour
 							boundryHitflag = false;
 							Vector3 vector = hiddenPoint.transform.forward;
 							Vector3 vector1 = collisionpoint.transform.position - whiteBall.transform.position;  
-							float angle = 0.017453292f*Vector3.Angle(vector1,vector);
+							float angle = Mathf.Deg2Rad*Vector3.Angle(vector1,vector);
 							// Distance the cue ball travels along the aim before touching the
 							// target, assuming unit-diameter balls (1 = radius sum): d·cos(a) −
 							// sqrt(1 − (d·sin(a))²). Example: d = 3, a = 0 gives 3 − 1 = 2. If
@@ -689,7 +689,7 @@ public class UserControl2 : MonoBehaviour
 							targetHitangle = Vector3.Angle(hiddenPoint.transform.forward,afterHitwballdirection);
 							// Stored in radians because FixedUpdate feeds it to Mathf.Sin and
 							// Mathf.Cos to split the cue ball's speed between the two balls.
-							targetHitangle = 0.017453292f*targetHitangle;
+							targetHitangle = Mathf.Deg2Rad*targetHitangle;
 							testBall.transform.position = beforeHitwballpos;
 							
 							startPosition = beforeHitwballpos;
@@ -848,11 +848,11 @@ public class UserControl2 : MonoBehaviour
 						// Stick elevation is raised so the butt clears whatever lies behind:
 						// atan(0.25/d) for a cushion or pocket, atan(0.6/d) for a ball. Example: a
 						// ball 0.6 away gives 45 degrees.
-						angle = 57.29578f*Mathf.Atan(0.25f/(storedhit.point-whiteBall.transform.position).magnitude);
+						angle = Mathf.Rad2Deg*Mathf.Atan(0.25f/(storedhit.point-whiteBall.transform.position).magnitude);
 					}
 					else if(storedhit.collider.tag == "ball" || storedhit.collider.tag == "AIBall" || storedhit.collider.tag == "8Ball")
 					{
-						angle = 57.29578f*Mathf.Atan(0.6f/(storedhit.transform.position-whiteBall.transform.position).magnitude);
+						angle = Mathf.Rad2Deg*Mathf.Atan(0.6f/(storedhit.transform.position-whiteBall.transform.position).magnitude);
 					}
 					// With t = 2 LerpAngle clamps to 1, so the elevation snaps to the target each
 					// frame.
