@@ -19,7 +19,7 @@ public class Arcade_Level_Finish : GUIItemsManager {
 		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Flurry,"Level " + (m_currentLevel + 1).ToString() +" Finish",null);
 		// Lights the first _getStars star textures, and the rest keep their inspector texture.
 		// More stars than _starGUITexture entries would index out of range.
-		for(int a = _levelManager._getStars, i = 0 ; i < a ; i++){
+		for(int i = 0 ; i < _levelManager._getStars ; i++){
 			_starGUITexture[i].texture = _enableStar;
 		}
 	}

@@ -457,13 +457,9 @@ public class UnPauseItems : MonoBehaviour {
 	
 	public void SetUserImage(int m_aiIndex, int player)
 	{
-		int index;
-		
-		index = player;
-		
-		item[m_aiIndex]._arrGUIChildItems[0].normalImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[index];
-		item[m_aiIndex]._arrGUIChildItems[0].onPressImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[index];
-		item[m_aiIndex]._arrGUIChildItems[0].imageToDraw = item[m_aiIndex]._arrGUIChildItems[0].charImage[index];
+		item[m_aiIndex]._arrGUIChildItems[0].normalImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
+		item[m_aiIndex]._arrGUIChildItems[0].onPressImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
+		item[m_aiIndex]._arrGUIChildItems[0].imageToDraw = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
 	}
 	
 	public void SetP2Image(int m_index, int player)

@@ -778,7 +778,6 @@ public class UserControl2 : MonoBehaviour
 				{
 					boundryHitflag = false;
 					wballVelocity = whiteBall.rigidbody.velocity;
-					Vector3 wangularVelocity = whiteBall.rigidbody.angularVelocity;
 					whiteBall.rigidbody.velocity = wballVelocity.magnitude*afterHitwballdirection;
 					whiteBall.rigidbody.angularVelocity = Vector3.zero;
 				}
@@ -804,7 +803,6 @@ public class UserControl2 : MonoBehaviour
 				{
 					ballHitflag = false;
 					wballVelocity = whiteBall.rigidbody.velocity;
-					Vector3 wangularVelocity = whiteBall.rigidbody.angularVelocity;
 					// Speed is split by the cut angle: the target gets |v|·sin, the cue ball
 					// |v|·cos. Example: |v| = 10 at 30 degrees gives target 5 and cue ball about
 					// 8.66.
