@@ -45,7 +45,7 @@ public class UnPauseItems : MonoBehaviour {
     //to control rotation rate
     private float rotationAngleLoop = 5;
 	
-	private bool isIOS;
+	private bool isTouchInput;
 
     /// <summary>
     /// One-shot flags, so a held or repeated Escape sends each panel's action only once.
@@ -60,12 +60,11 @@ public class UnPauseItems : MonoBehaviour {
         Resumecall = false;
         woncall = false;
         losecall = false;
-		// The isIOS flag is set on Android and makes touch the input source; one finger must be
-		// down for a press to count.
+		// On Android touch is the input source; one finger must be down for a press to count.
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			mytouchCount = 1;
-			isIOS = true;
+			isTouchInput = true;
 		}
 
 		else
@@ -300,10 +299,10 @@ public class UnPauseItems : MonoBehaviour {
 		Vector2 mousePos = new Vector2();
 		
 		// With touch input and any finger count other than one, mousePos stays (0,0).
-		if(isIOS && Input.touchCount == 1)
+		if(isTouchInput && Input.touchCount == 1)
 			mousePos = new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y );
 		
-		else if(!isIOS)
+		else if(!isTouchInput)
 			mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y); // Create the mouse pos Vector2 Variable
 	
 		// If the mouse position is inside the passed rectangle.
@@ -455,11 +454,11 @@ public class UnPauseItems : MonoBehaviour {
 		}
 	}
 	
-	public void SetUserImage(int m_aiIndex, int player)
+	public void SetUserImage(int userIndex, int player)
 	{
-		item[m_aiIndex]._arrGUIChildItems[0].normalImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
-		item[m_aiIndex]._arrGUIChildItems[0].onPressImage = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
-		item[m_aiIndex]._arrGUIChildItems[0].imageToDraw = item[m_aiIndex]._arrGUIChildItems[0].charImage[player];
+		item[userIndex]._arrGUIChildItems[0].normalImage = item[userIndex]._arrGUIChildItems[0].charImage[player];
+		item[userIndex]._arrGUIChildItems[0].onPressImage = item[userIndex]._arrGUIChildItems[0].charImage[player];
+		item[userIndex]._arrGUIChildItems[0].imageToDraw = item[userIndex]._arrGUIChildItems[0].charImage[player];
 	}
 	
 	public void SetP2Image(int m_index, int player)
