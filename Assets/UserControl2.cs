@@ -591,17 +591,17 @@ public class UserControl2 : MonoBehaviour
 							// Spin comes from where the stick's forward ray meets the ball
 							// relative to its centre; an off-centre stick (set by the spin widget)
 							// gives non-zero angular velocity.
-							Vector3 S1 = Vector3.Cross(vectfromballcentertocollision,100* stick.transform.TransformDirection(Vector3.forward));
-							whiteBall.rigidbody.angularVelocity = S1;
+							Vector3 spin = Vector3.Cross(vectfromballcentertocollision,100* stick.transform.TransformDirection(Vector3.forward));
+							whiteBall.rigidbody.angularVelocity = spin;
 							
 							float[] dataarray = new float[7];//camera's direction , angV ,velocity;
 							dataarray[0] = hiddenPoint.transform.forward.x;
 							dataarray[1] = hiddenPoint.transform.forward.y;
 							dataarray[2] = hiddenPoint.transform.forward.z;
 							
-							dataarray[3] = S1.x;
-							dataarray[4] = S1.y;
-							dataarray[5] = S1.z;
+							dataarray[3] = spin.x;
+							dataarray[4] = spin.y;
+							dataarray[5] = spin.z;
 							
 							dataarray[6] = whiteSpeed;
 							
@@ -656,15 +656,15 @@ public class UserControl2 : MonoBehaviour
 						{
 							ballHitflag = true;
 							boundryHitflag = false;
-							Vector3 vector = hiddenPoint.transform.forward;
-							Vector3 vector1 = collisionpoint.transform.position - whiteBall.transform.position;  
-							float angle = Mathf.Deg2Rad*Vector3.Angle(vector1,vector);
+							Vector3 aimDirection = hiddenPoint.transform.forward;
+							Vector3 vectorToTarget = collisionpoint.transform.position - whiteBall.transform.position;  
+							float angle = Mathf.Deg2Rad*Vector3.Angle(vectorToTarget,aimDirection);
 							// Distance the cue ball travels along the aim before touching the
 							// target, assuming unit-diameter balls (1 = radius sum): d·cos(a) −
 							// sqrt(1 − (d·sin(a))²). Example: d = 3, a = 0 gives 3 − 1 = 2. If
 							// d·sin(a) exceeds 1 the root is NaN; the spherecast hitting the ball
 							// normally keeps it at or below 1.
-							beforeHitwballpos = whiteBall.transform.position + (vector1.magnitude*Mathf.Cos(angle)-Mathf.Sqrt(1-(vector1.magnitude*Mathf.Sin(angle))*(vector1.magnitude*Mathf.Sin(angle))))*hiddenPoint.transform.forward;
+							beforeHitwballpos = whiteBall.transform.position + (vectorToTarget.magnitude*Mathf.Cos(angle)-Mathf.Sqrt(1-(vectorToTarget.magnitude*Mathf.Sin(angle))*(vectorToTarget.magnitude*Mathf.Sin(angle))))*hiddenPoint.transform.forward;
 							
 							afterHitballdirection = (collisionpoint.transform.position-beforeHitwballpos).normalized;
 							
