@@ -185,7 +185,7 @@ public class ArcadeTests : PlayTest
 	static int Sent(string data) { return ExternalInterfaceHandler.Instance.Requests.Count(r => r.data == data); }
 
 	[Fact]
-	public void J11_PlacesCueBallThenHandsBackAfterShot()
+	public void PlacesCueBallThenHandsBackAfterShot()
 	{
 		Play(5);
 		// A pull while the camera still moves does nothing: the stick is not handed over yet.
@@ -216,7 +216,7 @@ public class ArcadeTests : PlayTest
 	}
 
 	[Fact]
-	public void J12_AimGuidesTopViewSpinAndCushion()
+	public void AimGuidesTopViewSpinAndCushion()
 	{
 		Play();
 		Transform pivot = Find("Stick_pivotcenter").transform;
@@ -250,7 +250,7 @@ public class ArcadeTests : PlayTest
 	}
 
 	[Fact]
-	public void J12_PullStrikeContactAndTutorials()
+	public void PullStrikeContactAndTutorials()
 	{
 		Play();
 		Assert.NotNull(Find("RightToLeftHand(Clone)"));
@@ -285,7 +285,7 @@ public class ArcadeTests : PlayTest
 
 	// A full pull pushed back near the start strikes with the pull that is left (0.02), not the full pull's power.
 	[Fact]
-	public void J12_PullPushedBackStrikesWithThePullLeft()
+	public void PullPushedBackStrikesWithThePullLeft()
 	{
 		Play();
 		Host.MousePosition = new Vector3(512, 300, 0);
@@ -312,7 +312,7 @@ public class ArcadeTests : PlayTest
 	}
 
 	[Fact]
-	public void J13_PauseResumeRestartAndMenu()
+	public void PauseResumeRestartAndMenu()
 	{
 		Play();
 		ClickItem("PauseButton");
@@ -364,7 +364,7 @@ public class ArcadeTests : PlayTest
 	}
 
 	[Fact]
-	public void J14_FoulThenLevelFailed()
+	public void FoulThenLevelFailed()
 	{
 		foreach(string button in new[] { "Restart", "Menu" })
 		{
@@ -402,7 +402,7 @@ public class ArcadeTests : PlayTest
 	}
 
 	[Fact]
-	public void J15_ClearedInTwoShots()
+	public void LevelClearedInTwoShots()
 	{
 		foreach(string button in new[] { "Restart", "Menu", "Next" })
 		{

@@ -76,7 +76,7 @@ public class PanelTests : PlayTest
 		Host.Frames(2);
 	}
 
-	// J16: the control panel slides in; a click in its first second is ignored; the pressed texture shows under the
+	// The control panel slides in; a click in its first second is ignored; the pressed texture shows under the
 	// pointer; a click after it pauses the game; the panel slides out and goes after removeTime.
 	[Fact]
 	public void ControlPanelButtonPausesAfterFirstSecondThenLeaves()
@@ -156,7 +156,7 @@ public class PanelTests : PlayTest
 		Assert.False(Has("Foul(Clone)"));
 	}
 
-	// J17 offline: the start panels, a foul, Pause (tutorials closed), Resume, Confirm (ball panel once groups are
+	// Offline: the start panels, a foul, Pause (tutorials closed), Resume, Confirm (ball panel once groups are
 	// assigned), SwitchCamera both ways, Retry, Home.
 	[Fact]
 	public void HandlerRunsTheOfflineGame()
@@ -193,7 +193,7 @@ public class PanelTests : PlayTest
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
-	// J17 network: the breaker's and the waiter's start panels; Escape pauses through "MultiPlayerUIHandler" with the
+	// Network: the breaker's and the waiter's start panels; Escape pauses through "MultiPlayerUIHandler" with the
 	// countdown drawn; Resume; Retry before the game is over (ignored), then a request and the rematch; the countdown
 	// runs out; Home; a lost connection.
 	[Fact]
@@ -236,7 +236,7 @@ public class PanelTests : PlayTest
 		Assert.True(Application.loadedLevel == 1 && PlayerPrefs.GetInt("Network") == 0);
 	}
 
-	// J18: on a screen under 480 wide the font still scales; the banner slides in, holds, slides out and goes.
+	// On a screen under 480 wide the font still scales; the banner slides in, holds, slides out and goes.
 	[Fact]
 	public void AchievementBannerSlidesInHoldsAndLeaves()
 	{
@@ -260,7 +260,7 @@ public class PanelTests : PlayTest
 		Assert.False(Has("Achievement(Clone)"));
 	}
 
-	// J19: the message slides in, waits two seconds, slides out, spawns onRemoveLoad and goes.
+	// The message slides in, waits two seconds, slides out, spawns onRemoveLoad and goes.
 	[Fact]
 	public void AnimatedMessageSlidesThroughAndLoadsNext()
 	{
@@ -283,7 +283,7 @@ public class PanelTests : PlayTest
 		Assert.True(Has("Next(Clone)") && !Has("Message(Clone)"));
 	}
 
-	// J20: the hand slides to its place and on out; a removeTime shorter than the slide waits for it; the next
+	// The hand slides to its place and on out; a removeTime shorter than the slide waits for it; the next
 	// tutorial loads at the start, or at the end for RightToLeftHand.
 	[Fact]
 	public void TutorialHandSlidesOutAndLoadsNext()

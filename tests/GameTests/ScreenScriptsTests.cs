@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J21-J25: the scripts that need nothing beyond the engine.
+// The scripts that need nothing beyond the engine.
 public class ScreenScriptsTests : PlayTest
 {
 	[Fact]
